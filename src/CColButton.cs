@@ -1,0 +1,62 @@
+using System.Windows.Forms;
+using System.Drawing;
+
+namespace resistor
+{
+	/// <summary>
+	/// m_nColValue is the digit and exponent; -1 marks an unset band and -2 is used for gold and
+	/// silver. An error below zero means the colour cannot be a tolerance band.
+	/// </summary>
+	public class CRColor			//一つの抵抗の色毎の属性
+	{
+		public string m_strColor;	//色名称
+		public short m_nColValue;	//数値
+		public Color m_col;			//色		
+		public double m_nAccidentalError;	//誤差(%)
+	
+		public CRColor(int nCol, string strName, Color col, double nErr)
+		{
+			m_nColValue = (short)nCol;
+			m_strColor = strName;
+			m_col = col;
+			m_nAccidentalError = nErr;		
+		}
+	
+		/// <summary>
+		/// m_nAccidentalError stays 0 here, so resist_calc shows no tolerance for such a band.
+		/// </summary>
+		public CRColor()
+		{
+			m_nColValue = -1;
+			m_strColor = "";
+			m_col = Color.Aqua;	//aqua		
+		}
+
+		public Color GetForeColor()
+		{
+			Color tmpCol;
+			Color ansCol;
+			int Low;
+			int Hig;
+			int Blu;
+
+			// Each channel is inverted and only its top three bits are kept, giving contrasting
+			// text: Black gives (224,224,224) and White gives (0,0,0). Alpha is kept.
+			tmpCol = m_col;
+			Hig = ~tmpCol.R;
+			Hig &= 0xE0;
+			Low = ~tmpCol.G;
+			Low &= 0xE0;
+			Blu = ~tmpCol.B;
+			Blu &= 0xE0;
+			ansCol = Color.FromArgb((int)(tmpCol.A), Hig, Low, Blu);
+
+			return (ansCol);
+		}
+	}
+
+	public class CColButton : System.Windows.Forms.Button
+	{
+		public CRColor m_rColor;
+	}
+}
