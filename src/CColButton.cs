@@ -4,8 +4,8 @@ using System.Drawing;
 namespace resistor
 {
 	/// <summary>
-	/// m_nColValue is the digit and exponent; -1 marks an unset band and -2 is used for gold and
-	/// silver. An error below zero means the colour cannot be a tolerance band.
+	/// m_nColValue is the digit and exponent; gold is -1 and silver -2, and -1 with error 20 marks
+	/// an unset band. An error below zero means the colour cannot be a tolerance band.
 	/// </summary>
 	public class CRColor			//一つの抵抗の色毎の属性
 	{

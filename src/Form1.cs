@@ -76,9 +76,9 @@ namespace resistor
 			colData[7] = new CRColor ( (int)(7.0), "紫", Color.Purple, 0.10);
 			colData[8] = new CRColor ( (int)(8.0), "灰", Color.Gray, -1.0);
 			colData[9] = new CRColor ( (int)(9.0), "白", Color.White, -1.0);
-			// Gold and silver use -2 rather than the unset -1, so they are drawn and count as set
-			// bands in resist_calc.
-			colData[10] = new CRColor ( -2, "金",   Color.Gold, 5.0);
+			// As multipliers gold is 10^-1 and silver 10^-2. Gold shares -1 with the unset marker
+			// below, which Paint and resist_calc tell apart by its error 20.
+			colData[10] = new CRColor ( -1, "金",   Color.Gold, 5.0);
 			colData[11] = new CRColor ( -2, "銀",   Color.Silver, 10.0);
 			// resist_calc finds this marker by its value -1 together with error 20. An unset
 			// tolerance band therefore shows ±20%.
@@ -457,8 +457,8 @@ namespace resistor
 			// and bottom edges, with their names drawn above.
 			for(i = 0; i < cnMaxColorLine; i++)
 			{
-				// Unset slots are skipped and leave a gap on the body.
-				if(m_colLine[i].m_nColValue != -1)
+				// Unset slots (value -1 with error 20) are skipped and leave a gap on the body.
+				if(!(m_colLine[i].m_nColValue == -1 && m_colLine[i].m_nAccidentalError == 20))
 				{
 					brush = new SolidBrush(m_colLine[i].m_col);
 

@@ -157,6 +157,8 @@ namespace resistor
 		[InlineData(false, new[] { 1, 0, 2, 10 }, "1k|±5%")]
 		[InlineData(true, new[] { 1, 0, 0, 1, 1 }, "1k|±1%")]
 		[InlineData(false, new[] { 1, 0, 5, 10 }, "1M|±5%")]
+		[InlineData(false, new[] { 1, 0, 10, 10 }, "1|±5%")]
+		[InlineData(false, new[] { 1, 0, 11, 10 }, "0.1|±5%")]
 		[InlineData(false, new[] { 1, 12, 2, 10 }, "|")]
 		[InlineData(false, new[] { 1, 0, 2 }, "1k|±20%")]
 		public void BandsGiveValueAndTolerance(bool fiveBands, int[] colours, string expected)
