@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
@@ -20,6 +21,20 @@ namespace resistor
 		/// 必要なデザイナ変数です。
 		/// </summary>
 		private System.ComponentModel.Container components = null;
+
+		public AboutBox()
+		{
+			//
+			// Windows フォーム デザイナ サポートに必要です。
+			//
+			InitializeComponent();
+
+			Assembly asm = Assembly.GetExecutingAssembly();
+			label1.Text = asm.GetCustomAttribute<AssemblyProductAttribute>().Product;
+			label2.Text = "Version " + asm.GetName().Version.ToString(2);
+			label3.Text = asm.GetCustomAttribute<AssemblyDescriptionAttribute>().Description;
+			label4.Text = asm.GetCustomAttribute<AssemblyCopyrightAttribute>().Copyright;
+		}
 
 		public unsafe char* ConvertStringToLPCWSTR(string str)
 		{

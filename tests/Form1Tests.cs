@@ -212,5 +212,52 @@ namespace resistor
 				Assert.Equal(Color.Bisque.ToArgb(), Band(bmp, 4));
 			}
 		}
+
+		[Fact]
+		public void VersionLinkOpensTheAboutBox()
+		{
+			string[] shown = null;
+			bool forced = false;
+			Timer timer = new Timer();
+			timer.Interval = 100;
+			timer.Tick += (s, e) =>
+			{
+				Form about = Application.OpenForms.OfType<AboutBox>().FirstOrDefault(f => f.Visible);
+				if(about == null)
+				{
+					return;
+				}
+				if(shown == null)
+				{
+					shown = Enumerable.Range(1, 4)
+						.Select(i => string.Concat(about.Controls.Find("label" + i, false).Select(c => c.Text))).ToArray();
+					foreach(Button ok in about.Controls.Find("buttonOK", false))
+					{
+						ok.PerformClick();
+					}
+				}
+				else
+				{
+					// OK did not close it: close it here so that the test does not hang.
+					forced = true;
+					about.Close();
+				}
+			};
+			using(timer)
+			{
+				timer.Start();
+				// A mouse press and release on the link's text, as a click delivers them.
+				LinkLabel link = Find<LinkLabel>("linkLabelVersion");
+				MouseEventArgs press = new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0);
+				foreach(string handler in new[] { "OnMouseDown", "OnMouseUp" })
+				{
+					typeof(LinkLabel).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
+						.Invoke(link, new object[] { press });
+				}
+			}
+			Assert.Equal(new[] { "Resistor", "Version 1.0", "Resistor colour-code calculator",
+				"Copyright © the Resistor developers" }, shown);
+			Assert.False(forced);
+		}
 	}
 }
