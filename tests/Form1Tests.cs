@@ -97,10 +97,10 @@ namespace resistor
 		}
 
 		/// <summary>
-		/// Reads and closes each modal dialog that opens while the returned timer runs, so no test
-		/// hangs; the texts it held are added to the list.
+		/// While the returned timer runs, hands each modal dialog that opens to handle, which
+		/// closes it, so that no test hangs.
 		/// </summary>
-		private Timer CloseDialogs(List<string> texts)
+		private Timer OnDialog(Action<Form> handle)
 		{
 			Timer timer = new Timer();
 			timer.Interval = 100;
@@ -108,9 +108,7 @@ namespace resistor
 			{
 				foreach(Form dialog in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Visible).ToArray())
 				{
-					texts.AddRange(dialog.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
-						.Where(f => f.FieldType == typeof(string)).Select(f => (string)f.GetValue(dialog)));
-					dialog.Close();
+					handle(dialog);
 				}
 			};
 			timer.Start();
@@ -176,7 +174,12 @@ namespace resistor
 		{
 			var texts = new List<string>();
 			SetBands(1, 0, 2, 10);
-			using(Timer timer = CloseDialogs(texts))
+			using(OnDialog(dialog =>
+			{
+				texts.AddRange(dialog.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
+					.Where(f => f.FieldType == typeof(string)).Select(f => (string)f.GetValue(dialog)));
+				dialog.Close();
+			}))
 			{
 				Press("btn0");
 				Assert.Contains("この色は、誤差指定できません", texts);
@@ -218,15 +221,8 @@ namespace resistor
 		{
 			string[] shown = null;
 			bool forced = false;
-			Timer timer = new Timer();
-			timer.Interval = 100;
-			timer.Tick += (s, e) =>
+			using(OnDialog(about =>
 			{
-				Form about = Application.OpenForms.OfType<AboutBox>().FirstOrDefault(f => f.Visible);
-				if(about == null)
-				{
-					return;
-				}
 				if(shown == null)
 				{
 					shown = Enumerable.Range(1, 4)
@@ -242,10 +238,8 @@ namespace resistor
 					forced = true;
 					about.Close();
 				}
-			};
-			using(timer)
+			}))
 			{
-				timer.Start();
 				// A mouse press and release on the link's text, as a click delivers them.
 				LinkLabel link = Find<LinkLabel>("linkLabelVersion");
 				MouseEventArgs press = new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0);
