@@ -404,6 +404,7 @@ namespace resistor
 			if(rdoL4.Checked == bChecked)
 			{
 				rdoColor5.Enabled = false;
+				rdoColor5.Checked = false;
 				//第５線の指定を解除する
 				m_colLine[4] = colData[12];
 				// Paint walks all five slots, so the cleared band needs a redraw.
@@ -466,8 +467,10 @@ namespace resistor
 					g.DrawRectangle(Pens.Black, i * 20 + 30, nTop + nBtm, 10 , (r.Bottom - nBtm*2 - nTop)  );
 					PointF pt = new System.Drawing.Point(20 * i + 30, 10);
 					g.DrawString(m_colLine[i].m_strColor, f, Brushes.MidnightBlue,  pt);
+					brush.Dispose();
 				}
 			}
+			f.Dispose();
 		}
 		
 		private void resist_calc()
@@ -555,6 +558,7 @@ namespace resistor
 			AboutBox box = null;
 			box = new AboutBox();
 			box.ShowDialog();
+			box.Dispose();
 		}
 	}
 }
