@@ -49,7 +49,7 @@ namespace resistor
 			Low &= 0xE0;
 			Blu = ~tmpCol.B;
 			Blu &= 0xE0;
-			ansCol = Color.FromArgb((int)(tmpCol.A), Hig, Low, Blu);
+			ansCol = Color.FromArgb(tmpCol.A, Hig, Low, Blu);
 
 			return (ansCol);
 		}

@@ -66,16 +66,16 @@ namespace resistor
 			// The order matters: makePanel gives button i the entry colData[i], and indexes 0 to 9
 			// equal their digit values.
 			colData = new CRColor[13];
-			colData[0] = new CRColor ( (int)(0.0), "黒", Color.Black, -1.0);
-			colData[1] = new CRColor ( (int)(1.0), "茶", Color.Brown, 1.0);
-			colData[2] = new CRColor ( (int)(2.0), "赤", Color.Red,  2.0);
-			colData[3] = new CRColor ( (int)(3.0), "橙", Color.Orange,0.05);
-			colData[4] = new CRColor ( (int)(4.0), "黄", Color.Yellow, -1.0);
-			colData[5] = new CRColor ( (int)(5.0), "緑", Color.Green, 0.5);
-			colData[6] = new CRColor ( (int)(6.0), "青", Color.Blue, 0.25);
-			colData[7] = new CRColor ( (int)(7.0), "紫", Color.Purple, 0.10);
-			colData[8] = new CRColor ( (int)(8.0), "灰", Color.Gray, -1.0);
-			colData[9] = new CRColor ( (int)(9.0), "白", Color.White, -1.0);
+			colData[0] = new CRColor ( 0, "黒", Color.Black, -1.0);
+			colData[1] = new CRColor ( 1, "茶", Color.Brown, 1.0);
+			colData[2] = new CRColor ( 2, "赤", Color.Red,  2.0);
+			colData[3] = new CRColor ( 3, "橙", Color.Orange,0.05);
+			colData[4] = new CRColor ( 4, "黄", Color.Yellow, -1.0);
+			colData[5] = new CRColor ( 5, "緑", Color.Green, 0.5);
+			colData[6] = new CRColor ( 6, "青", Color.Blue, 0.25);
+			colData[7] = new CRColor ( 7, "紫", Color.Purple, 0.10);
+			colData[8] = new CRColor ( 8, "灰", Color.Gray, -1.0);
+			colData[9] = new CRColor ( 9, "白", Color.White, -1.0);
 			// As multipliers gold is 10^-1 and silver 10^-2. Gold shares -1 with the unset marker
 			// below, which Paint and resist_calc tell apart by its error 20.
 			colData[10] = new CRColor ( -1, "金",   Color.Gold, 5.0);
@@ -332,7 +332,7 @@ namespace resistor
 				btnCols[i].Location = new System.Drawing.Point(i / 6 * 8 + 8  +  (i / 6 * nLeft), (i % 6) * 20);
 				btnCols[i].Name = "btn" + i.ToString();
 				btnCols[i].Size = new System.Drawing.Size(nLeft, 20);
-				btnCols[i].TabIndex = ((System.Int32)(i));
+				btnCols[i].TabIndex = i;
 				btnCols[i].m_rColor = colData[i];
 
 				btnCols[i].Text = colData[i].m_strColor;
@@ -517,12 +517,12 @@ namespace resistor
 			{
 				// Brown, black, red gives (1*10+0)*10^2 = 1000, shown as "1k".
 				dblAns = m_colLine[0].m_nColValue * 10 + m_colLine[1].m_nColValue;
-				dblAns *= Math.Pow((double)10, (double)m_colLine[2].m_nColValue);
+				dblAns *= Math.Pow(10, m_colLine[2].m_nColValue);
 			}
 			else
 			{
 				dblAns = m_colLine[0].m_nColValue * 100 + m_colLine[1].m_nColValue * 10 + m_colLine[2].m_nColValue;
-				dblAns *= Math.Pow((double)10, (double)m_colLine[3].m_nColValue);
+				dblAns *= Math.Pow(10, m_colLine[3].m_nColValue);
 				j = 4;
 			}
 
