@@ -353,35 +353,34 @@ namespace resistor
 		{
 			
 			CColButton myBtn = null;
-			bool bChecked = true;
 			myBtn = (CColButton)sender;
 
-			if(rdoColor1.Checked == bChecked)
+			if(rdoColor1.Checked)
 			{
 				m_colLine[0] = myBtn.m_rColor;
 			}
-			else if(rdoColor2.Checked == bChecked)
+			else if(rdoColor2.Checked)
 			{
 				m_colLine[1] = myBtn.m_rColor;
 			}
-			else if(rdoColor3.Checked == bChecked)
+			else if(rdoColor3.Checked)
 			{
 				m_colLine[2] = myBtn.m_rColor;
 			}
-			else if(rdoColor4.Checked == bChecked)
+			else if(rdoColor4.Checked)
 			{
 				// In four-band mode, band 4 is the tolerance band, so colours without a tolerance
 				// are refused. In five-band mode it is the multiplier and any colour is accepted.
-				if(rdoL4.Checked == bChecked && myBtn.m_rColor.m_nAccidentalError < 0)
+				if(rdoL4.Checked && myBtn.m_rColor.m_nAccidentalError < 0)
 				{
 					MessageBox.Show("この色は、誤差指定できません");
 					return;
 				}
 				m_colLine[3] = myBtn.m_rColor;
 			}
-			else if(rdoColor5.Checked == bChecked)
+			else if(rdoColor5.Checked)
 			{
-				if(rdoL5.Checked == bChecked && myBtn.m_rColor.m_nAccidentalError < 0)
+				if(rdoL5.Checked && myBtn.m_rColor.m_nAccidentalError < 0)
 				{
 					MessageBox.Show("この色は、誤差指定できません");
 					return;
@@ -399,9 +398,7 @@ namespace resistor
 		{
 			//４線；５線　のラジオボタンのイベント
 
-			bool bChecked = true;
-
-			if(rdoL4.Checked == bChecked)
+			if(rdoL4.Checked)
 			{
 				rdoColor5.Enabled = false;
 				rdoColor5.Checked = false;
@@ -475,7 +472,6 @@ namespace resistor
 		
 		private void resist_calc()
 		{
-			bool bChecked = true;
 			double  dblAns;
 			int i;
 			int nCannt;		//色の確定数
@@ -484,7 +480,7 @@ namespace resistor
 		
 			nCannt = 5;
 			
-			if(rdoL4.Checked == bChecked)
+			if(rdoL4.Checked)
 			{
 				nCannt = 4;
 			}
