@@ -34,22 +34,20 @@ namespace resistor
 
 		public Color GetForeColor()
 		{
-			Color tmpCol;
 			Color ansCol;
-			int Low;
-			int Hig;
+			int Grn;
+			int Red;
 			int Blu;
 
 			// Each channel is inverted and only its top three bits are kept, giving contrasting
 			// text: Black gives (224,224,224) and White gives (0,0,0). Alpha is kept.
-			tmpCol = m_col;
-			Hig = ~tmpCol.R;
-			Hig &= 0xE0;
-			Low = ~tmpCol.G;
-			Low &= 0xE0;
-			Blu = ~tmpCol.B;
+			Red = ~m_col.R;
+			Red &= 0xE0;
+			Grn = ~m_col.G;
+			Grn &= 0xE0;
+			Blu = ~m_col.B;
 			Blu &= 0xE0;
-			ansCol = Color.FromArgb(tmpCol.A, Hig, Low, Blu);
+			ansCol = Color.FromArgb(m_col.A, Red, Grn, Blu);
 
 			return (ansCol);
 		}
