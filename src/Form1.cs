@@ -474,21 +474,21 @@ namespace resistor
 		{
 			double  dblAns;
 			int i;
-			int nCannt;		//色の確定数
+			int nLineCount;		//色の確定数
 
 			string strTani = null;
 		
-			nCannt = 5;
+			nLineCount = cnMaxColorLine;
 			
 			if(rdoL4.Checked)
 			{
-				nCannt = 4;
+				nLineCount = 4;
 			}
 
 			//正常に色がセットされていたら計算
-			for(i = 0; i < nCannt -1; i++)
+			for(i = 0; i < nLineCount -1; i++)
 			{
-				// Only digit and multiplier bands are checked (nCannt-1 of them). The tolerance
+				// Only digit and multiplier bands are checked (nLineCount-1 of them). The tolerance
 				// band may stay unset.
 				if(m_colLine[i].m_nColValue == -1  && m_colLine[i].m_nAccidentalError == 20)
 				{
@@ -496,11 +496,11 @@ namespace resistor
 					textBox1.Text = "";
 					labelErr.Text = "";
 					// 0 doubles as the invalid flag for the check below.
-					nCannt = 0;		//無効扱い
+					nLineCount = 0;		//無効扱い
 				}
 			}
 
-			if(nCannt == 0)
+			if(nLineCount == 0)
 				return;
 
 			//有効な計算なので計算を始める。
@@ -509,7 +509,7 @@ namespace resistor
 			
 			// j indexes the tolerance band: 3 for four bands and 4 for five.
 			int j = 3;
-			if(nCannt == 4)
+			if(nLineCount == 4)
 			{
 				// Brown, black, red gives (1*10+0)*10^2 = 1000, shown as "1k".
 				dblAns = m_colLine[0].m_nColValue * 10 + m_colLine[1].m_nColValue;
@@ -544,9 +544,8 @@ namespace resistor
 				dblAns /= 1000.0;
 				strTani = "k";
 			}
-			double dblOuput = dblAns;
 			//表示
-			textBox1.Text = dblOuput.ToString()+ strTani;
+			textBox1.Text = dblAns.ToString()+ strTani;
 		}
 		#endregion
 		private void linkLabelVersion_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
